@@ -1,0 +1,2 @@
+// The music that MusicScript plays.
+public enum MusicMode { TITLE }

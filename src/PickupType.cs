@@ -1,0 +1,2 @@
+// The supplies that the tent drops.
+public enum PickupType { Ammo, Repair }

@@ -26,8 +26,7 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Host.destroyQueue.Add(obj); }
 
 		public static void DontDestroyOnLoad(Object obj) {
-			GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
-			go.kept = true;
+			((GameObject)obj).kept = true;
 		}
 
 		public static Object Instantiate(Object original) {

@@ -67,7 +67,6 @@ namespace UnityEngine
 
 	public class Rigidbody : Component {
 		public Vector3 velocity;
-		public float mass = 1;
 
 		// Pushes the body away from the explosion, less the further it is, not at all past radius.
 		// The push comes from upwardsModifier below the explosion, so it also lifts.
@@ -75,7 +74,7 @@ namespace UnityEngine
 			float distance = Vector3.Distance(transform.position, explosionPosition);
 			if (distance > explosionRadius) return;
 			Vector3 from = explosionPosition - Vector3.up * upwardsModifier;
-			velocity += (transform.position - from).normalized * (explosionForce * (1 - distance / explosionRadius) / mass);
+			velocity += (transform.position - from).normalized * (explosionForce * (1 - distance / explosionRadius));
 		}
 	}
 

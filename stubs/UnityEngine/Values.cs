@@ -95,7 +95,6 @@ namespace UnityEngine
 		public static int Clamp(int value, int min, int max) { return Math.Min(Math.Max(value, min), max); }
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
-		public static float Min(float a, float b) { return Math.Min(a, b); }
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleCenter }

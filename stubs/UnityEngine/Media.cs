@@ -12,9 +12,10 @@ namespace UnityEngine
 
 	public class AnimationClip : Object {
 		public float length;
+		// In order of time; events of the same time in the order they came.
 		internal List<AnimationEvent> events = new List<AnimationEvent>();
 
-		public void AddEvent(AnimationEvent evt) { events.Add(evt); }
+		public void AddEvent(AnimationEvent evt) { events.Insert(events.FindLastIndex(e => e.time <= evt.time) + 1, evt); }
 	}
 
 	public class AnimationState {
@@ -36,8 +37,8 @@ namespace UnityEngine
 			if (clip == null || time >= clip.length) return;
 			float from = time;
 			time = System.Math.Min(System.Math.Max(time, 0) + deltaTime, clip.length);
-			foreach (AnimationEvent e in clip.events.OrderBy(e => e.time).ToList())
-				if (e.time > from && e.time <= time) Host.Send(gameObject, e.functionName);
+			for (int i = 0; i < clip.events.Count; i++)
+				if (clip.events[i].time > from && clip.events[i].time <= time) Host.Send(gameObject, clip.events[i].functionName);
 		}
 	}
 

@@ -14,6 +14,9 @@ public class BomberScript : MonoBehaviour
 	{
 		AnimationEvent e = null;
 
+		// The clip is shared by every bomber, so only the first one adds the events.
+		if (Array.Exists(animation.clip.events, ev => ev.functionName == "DropBomb")) return;
+
 		// 107 frames at 30 fps is about 3.57 seconds; the three bombs drop 0.1 s apart up to that
 		// time.
 		float totalLength = 107 / 30f;

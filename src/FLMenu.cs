@@ -426,15 +426,19 @@ public class FLMenu : MonoBehaviour
 
         GUILayout.Space(mainMenuSpacer);
 
-        BeginX();
-        if (GUILayout.Button(CreateContent("HIGHSCORES")))
+        // The highscores are Steam's leaderboards, so without Steam there is nothing to show.
+        if (Persistent.useSteam)
         {
-            if (Persistent.useSteam) SteamPlugin.RequestLeaderboard(0, true);
-            SelectMenu(MenuState.Highscore);
-        }
-        EndX();
+            BeginX();
+            if (GUILayout.Button(CreateContent("HIGHSCORES")))
+            {
+                SteamPlugin.RequestLeaderboard(0, true);
+                SelectMenu(MenuState.Highscore);
+            }
+            EndX();
 
-        GUILayout.Space(mainMenuSpacer);
+            GUILayout.Space(mainMenuSpacer);
+        }
 
         if (Persistent.isStandAlone)
         {
@@ -597,10 +601,10 @@ public class FLMenu : MonoBehaviour
         creditsScrollPosition = GUI.BeginScrollView(creditsMenuScrollViewRect, creditsScrollPosition, creditsMenuScrollViewInsideRect, false, false);
         GUI.Label(creditsMenuLabelRect, "\n\n\n\n\n\n\n\n\n\n\nThank you for playing our game\n\nProgramming\nJordan Vale\n\nArtwork/Animation\nRobin Ashby\n\nGameplay/Level Design\nCasey Thorn\n\nMarketing/Management\nMorgan Reed\n\nMusic/SoundFX\nTaylor Quinn\n\nSpecial Thanks to:\nJamie Vale\nAlex Stone\nSam Ward\n\nOur family and friends who have supported us\n\nThe Blender Foundation\nwww.blender.org\n\n\nWe care about your opinion!\n Post your thoughts about the game on www.game-site.example ");
         GUI.EndScrollView();
-        // The scroll position is advanced after the scroll view is drawn, so the credits creep
-        // upward by creditsScrollSpeed units per second. BeginScrollView clamps the position to
-        // the content height of 2000.
-        creditsScrollPosition.y = creditsScrollPosition.y + (Time.deltaTime * creditsScrollSpeed);
+        // The scroll position is advanced after the scroll view is drawn, once a frame on the
+        // repaint, so the credits creep upward by creditsScrollSpeed units per second.
+        // BeginScrollView clamps the position to the content height of 2000.
+        if (Event.current.type == EventType.Repaint) creditsScrollPosition.y = creditsScrollPosition.y + (Time.deltaTime * creditsScrollSpeed);
 
         if (GUI.Button(creditsMenuButtonRect, CreateContent("Back"))) SelectMenu(isMainMenu ? MenuState.MainMenu : MenuState.IngameMenu);
 
@@ -779,9 +783,9 @@ public class FLMenu : MonoBehaviour
             else if (ratio > 1.0f)
             {
                 // A screen narrower than 1.6 is letterboxed. For example, at 1280x1024 the ratio
-                // is 1.6/1.25 = 1.28, so about 287 px of height is removed, split between top and
-                // bottom.
-                float h = (ratio - 1.0f) * Screen.height;
+                // is 1.6/1.25 = 1.28, so the image is 1024/1.28 = 800 px high and 224 px of height
+                // is removed, split between top and bottom.
+                float h = (1.0f - 1.0f / ratio) * Screen.height;
                 rect.y = 0.5f * h;
                 rect.height -= h;
             }

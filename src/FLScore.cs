@@ -243,6 +243,11 @@ public class FLScore : MonoBehaviour
 				// Highscore menu + steam leaderboard support
 				GUI.Window(43, new Rect(0, 0, scoreSize.x, scoreSize.y), DoHighScoreMenuSteam, String.Empty, GUI.skin.GetStyle("window"));
 			}
+			// Without Steam there is no table, so the round goes on to the menu as the table's Next does
+			else {
+				Persistent.ingameMenu = Persistent.MENUSTART_MAINMENU;
+				Application.LoadLevel("Menu");
+			}
 		}
 	
 		// Reset virtual screen

@@ -125,6 +125,11 @@ public class GameSceneTests : GameTest {
 		Assert.Equal(5, Count("destroyed Enemy"));
 		Assert.Contains("achievement Aerial_Bombarment", Host.log);
 		Assert.Contains("destroyed Bomber", Host.log);
+
+		// The next bomber shares the clip, and drops three bombs too
+		Program.Command("spawn bomber 0 30 40");
+		Host.Run(5);
+		Assert.Equal(6, Count("spawned AirraidExplosion"));
 	}
 
 	[Fact]

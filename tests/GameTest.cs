@@ -18,6 +18,7 @@ public abstract class GameTest {
 		Persistent.ingameMenu = Persistent.MENUSTART_INTRO;
 		Persistent.difficulty = Persistent.DIFF_EASY;
 		Persistent.totalScore = null;
+		Persistent.useSteam = true;
 		FLSystem.allowWeaponSwitch = true;
 		Weapon.nextState = 0;
 	}

@@ -47,6 +47,18 @@ public class ScoreTests : GameTest {
 	}
 
 	[Fact]
+	public void WithoutSteamTheMenuHasNoHighscoresAndTheScoreGoesOnToTheMenu() {
+		Persistent.useSteam = false;
+		Persistent.ingameMenu = Persistent.MENUSTART_MAINMENU;
+		Start("Menu");
+		Assert.True(Shows("[CREDITS]"));
+		Assert.False(Shows("HIGHSCORES"));
+		Start("Score", "lost", "800");
+		Host.Frame();
+		Assert.Equal("Menu", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void MenusAndScoreNameTheirMissingReferences() {
 		Host.Register("Menu", () => new GameObject("Menu").AddComponent<FLMenu>());
 		Host.Load("Menu");

@@ -13,9 +13,11 @@ namespace UnityEngine
 	public class AnimationClip : Object {
 		public float length;
 		// In order of time; events of the same time in the order they came.
-		internal List<AnimationEvent> events = new List<AnimationEvent>();
+		internal List<AnimationEvent> eventList = new List<AnimationEvent>();
 
-		public void AddEvent(AnimationEvent evt) { events.Insert(events.FindLastIndex(e => e.time <= evt.time) + 1, evt); }
+		public AnimationEvent[] events { get { return eventList.ToArray(); } }
+
+		public void AddEvent(AnimationEvent evt) { eventList.Insert(eventList.FindLastIndex(e => e.time <= evt.time) + 1, evt); }
 	}
 
 	public class AnimationState {
@@ -37,8 +39,8 @@ namespace UnityEngine
 			if (clip == null || time >= clip.length) return;
 			float from = time;
 			time = System.Math.Min(System.Math.Max(time, 0) + deltaTime, clip.length);
-			for (int i = 0; i < clip.events.Count; i++)
-				if (clip.events[i].time > from && clip.events[i].time <= time) Host.Send(gameObject, clip.events[i].functionName);
+			for (int i = 0; i < clip.eventList.Count; i++)
+				if (clip.eventList[i].time > from && clip.eventList[i].time <= time) Host.Send(gameObject, clip.eventList[i].functionName);
 		}
 	}
 

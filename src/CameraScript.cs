@@ -15,7 +15,7 @@ public class CameraScript : MonoBehaviour {
 	// Use this for initialization
 	public void Start () {
 		//we need a valid transform
-		if(!((Component)this).camera)
+		if(!camera)
 			throw new System.Exception("No camera attached!");
 		
 		//we need a target for this action...
@@ -24,10 +24,10 @@ public class CameraScript : MonoBehaviour {
 				throw new System.Exception("No lookat target defined");	
 		
 		// Only the first component starts enabled; the others wait their turn.
-		Component[] all_cams = ((Component)this).GetComponents(typeof(CameraScript));
+		Component[] all_cams = GetComponents(typeof(CameraScript));
 		//we are not the first, so disable!
 		if(all_cams[0] != this)
-			((Behaviour)this).enabled = false;
+			enabled = false;
 	}
 	
 	// Update is called once per frame
@@ -39,26 +39,26 @@ public class CameraScript : MonoBehaviour {
 			
 			//DO THE THING
 			if(action == CameraAction.LookAtTarget) {
-				((Component)this).transform.LookAt(target);
+				transform.LookAt(target);
 			} else if (action == CameraAction.MoveToTarget) {
 				//direction
-				look_off = target.position - ((Component)this).transform.position;
-				((Component)this).transform.Translate(look_off.normalized * Time.deltaTime * transformSpeed, Space.World);
+				look_off = target.position - transform.position;
+				transform.Translate(look_off.normalized * Time.deltaTime * transformSpeed, Space.World);
 			} else if (action == CameraAction.Translate) {
-				((Component)this).transform.Translate(transformVector * Time.deltaTime * transformSpeed);
+				transform.Translate(transformVector * Time.deltaTime * transformSpeed);
 			} else if (action == CameraAction.Rotate) {
-				((Component)this).transform.Rotate(transformVector, Time.deltaTime * transformSpeed);
+				transform.Rotate(transformVector, Time.deltaTime * transformSpeed);
 			} else if (action == CameraAction.MoveToTransformVector) {
 				// transformVector is used here as a world-space destination, not a direction.
-				look_off = transformVector - ((Component)this).transform.position;
-				((Component)this).transform.Translate(look_off.normalized * Time.deltaTime * transformSpeed, Space.World);	
+				look_off = transformVector - transform.position;
+				transform.Translate(look_off.normalized * Time.deltaTime * transformSpeed, Space.World);	
 			}
 		} else {
-			Component[] all_cams = ((Component)this).GetComponents(typeof(CameraScript));
+			Component[] all_cams = GetComponents(typeof(CameraScript));
 			// The component at index 0 is still this one until Destroy takes effect, so index 1 is
 			// the next in the chain.
 			if(all_cams.Length > 1)
-				((Behaviour)((object)all_cams[1] as CameraScript)).enabled = true;
+				(all_cams[1] as CameraScript).enabled = true;
 			//SELF DESTRUCT, WE DIE AND INSTANCE GETS ACTIVE COMPONENT
 			Object.Destroy(this);
 		}	

@@ -162,7 +162,7 @@ public class FLMenu : MonoBehaviour
             // loading this scene.
             SetMode(Persistent.ingameMenu);
 
-            Sounds.SetPlayerAudio(((Camera)Camera.main).audio);
+            Sounds.SetPlayerAudio(Camera.main.audio);
             Persistent.SetLockCursor(false);
         }
 
@@ -179,7 +179,7 @@ public class FLMenu : MonoBehaviour
             Utils.SetEnabled(menuBackground, true);
             Camera.main.backgroundColor = Color.white;
 
-            ((Camera)Camera.main).transform.parent = GameObject.Find("Camera").transform;
+            Camera.main.transform.parent = GameObject.Find("Camera").transform;
             StartMusic();
         }
 
@@ -196,7 +196,7 @@ public class FLMenu : MonoBehaviour
             Utils.SetEnabled(menuBackground, true);
             Camera.main.backgroundColor = Color.white;
 
-            ((Camera)Camera.main).transform.parent = GameObject.Find("Camera").transform;
+            Camera.main.transform.parent = GameObject.Find("Camera").transform;
             StartMusic();
         }
     }
@@ -382,7 +382,7 @@ public class FLMenu : MonoBehaviour
         else PlaySelectSound();
         if (state == MenuState.Story)
         {
-            ((Camera)Camera.main).transform.parent = null;
+            Camera.main.transform.parent = null;
             Camera.main.backgroundColor = Color.white;
             Utils.SetEnabled(menuBackground, false);
         }
@@ -766,7 +766,7 @@ public class FLMenu : MonoBehaviour
     {
         if (storyIndex <= 2)
         {
-            float screenRatio = ((float)Screen.width) / ((float)Screen.height);
+            float screenRatio = (float)Screen.width / Screen.height;
             float imageRatio = 1024.0f / 640.0f;
             float ratio = imageRatio / screenRatio;
 
@@ -798,7 +798,7 @@ public class FLMenu : MonoBehaviour
             int loadinginc = 13;
             // Picks one cell from a 4x4 grid of quarter-size UV cells. With 13, the column is 13 %
             // 4 = 1 and the row is 13 / 4 = 3, giving the UV rect (0.25, 0, 0.25, 0.25).
-            Rect rect2 = new Rect(((float)(loadinginc % 4)) * 0.25f, 0.75f - ((float)(loadinginc / 4)) * 0.25f, 0.25f, 0.25f);
+            Rect rect2 = new Rect((loadinginc % 4) * 0.25f, 0.75f - (loadinginc / 4) * 0.25f, 0.25f, 0.25f);
 
             float s = 0.125f * Screen.height;
 

@@ -10,12 +10,12 @@ public class RocketScript : MonoBehaviour {
 
 	public void OnCollisionEnter() {
 		// Destroy runs at the end of the frame, so transform.position is still valid below.
-		Object.Destroy(((Component)this).gameObject);
+		Object.Destroy(gameObject);
 		FLSystem.GetInstance().SpawnRPGExplosion(
-			((Component)this).transform.position,
-			((Component)this).transform.rotation);
+			transform.position,
+			transform.rotation);
 
-		int numKilled = FLSystem.ApplySplashDamage(((Component)this).transform.position, explosionRadius, FLSystem.playerDamageRPG, FLSystem.enemyDamageRPG, FLSystem.DMG_SPLASH_RPG);
+		int numKilled = FLSystem.ApplySplashDamage(transform.position, explosionRadius, FLSystem.playerDamageRPG, FLSystem.enemyDamageRPG, FLSystem.DMG_SPLASH_RPG);
 		// The achievement needs at least two kills from a single rocket.
 		if(Persistent.useSteam && numKilled >= 2)
 			SteamPlugin.UnlockAchievement(eAchievement.ACH_RPG);

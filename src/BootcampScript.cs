@@ -181,19 +181,19 @@ public class BootcampScript : MonoBehaviour
 		
 		//WASD
 		if(type == USE_WASD) {
-			float mag = Input.GetAxisRaw("Vertical");
-			float mag2 = Input.GetAxisRaw("Horizontal");
+			float vertical = Input.GetAxisRaw("Vertical");
+			float horizontal = Input.GetAxisRaw("Horizontal");
 			
 			//bits: 0->up ; 1->down ; 2->right ; 3->left
-			if(mag > 0.25f)
+			if(vertical > 0.25f)
 				tutorial_wasdState |= 1;
 			// The 0.25 dead zone ignores small stick drift. Opposite directions set separate bits.
-			if(mag < -0.25f)
+			if(vertical < -0.25f)
 				tutorial_wasdState |= 2;
 			
-			if(mag2 > 0.25f)
+			if(horizontal > 0.25f)
 				tutorial_wasdState |= 4;
-			if(mag2 < -0.25f)
+			if(horizontal < -0.25f)
 				tutorial_wasdState |= 8;
 			
 			//CHECK THAT WE HAVE MOVED 2+ DIFFERENT ANGLES

@@ -560,9 +560,9 @@ public class FLMenu : MonoBehaviour
         EndX();
 
         BeginX();
-        bool bool1 = s.mouseInvertedY;
+        bool previousInverted = s.mouseInvertedY;
         s.mouseInvertedY = GUILayout.Toggle(s.mouseInvertedY, "Invert Vertical Mouse Movement");
-        if (bool1 != s.mouseInvertedY) PlaySelectSound();
+        if (previousInverted != s.mouseInvertedY) PlaySelectSound();
         EndX();
 
         GUILayout.Space(optionsMenuSpacer);
@@ -795,15 +795,15 @@ public class FLMenu : MonoBehaviour
            }
         else
         {
-            int loadinginc = 13;
+            int loadingCell = 13;
             // Picks one cell from a 4x4 grid of quarter-size UV cells. With 13, the column is 13 %
             // 4 = 1 and the row is 13 / 4 = 3, giving the UV rect (0.25, 0, 0.25, 0.25).
-            Rect rect2 = new Rect((loadinginc % 4) * 0.25f, 0.75f - (loadinginc / 4) * 0.25f, 0.25f, 0.25f);
+            Rect cellUV = new Rect((loadingCell % 4) * 0.25f, 0.75f - (loadingCell / 4) * 0.25f, 0.25f, 0.25f);
 
             float s = 0.125f * Screen.height;
 
             Rect rect = new Rect(0.5f * (Screen.width - s), 0.5f * (Screen.height - s), s, s);
-            Graphics.DrawTexture(rect, loadingTexture, rect2, 0, 0, 0, 0);
+            Graphics.DrawTexture(rect, loadingTexture, cellUV, 0, 0, 0, 0);
 
             rect.x = rect.x + (0.5f * s);
             rect.y = 0.8f * Screen.height;

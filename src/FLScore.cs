@@ -305,41 +305,41 @@ public class FLScore : MonoBehaviour
 			
 			// Three columns from tableSpacing: label x..y, multiplier text y..z, value z..w.
 			Rect labelRect = new Rect(tableSpacing.x, 0, tableSpacing.y-tableSpacing.x, lineHeight);
-			Rect labelRect2 = new Rect(tableSpacing.y, 0, tableSpacing.z-tableSpacing.y, lineHeight);		// Between second and third
+			Rect multiplierRect = new Rect(tableSpacing.y, 0, tableSpacing.z-tableSpacing.y, lineHeight);		// Between second and third
 			Rect valueRect = new Rect(tableSpacing.z, 0, tableSpacing.w-tableSpacing.z, lineHeight);
 			
-			labelRect.y = labelRect2.y = valueRect.y = currentY;
+			labelRect.y = multiplierRect.y = valueRect.y = currentY;
 			currentY += lineHeight;
 			
 			DrawText(labelRect, "ROUND SCORE", TextAnchor.UpperLeft);
 			DrawText(valueRect, string.Empty + totalScore.roundScore, TextAnchor.UpperRight);
 			
 			currentY += 2*spacer1;
-			labelRect.y = labelRect2.y = valueRect.y = currentY;
+			labelRect.y = multiplierRect.y = valueRect.y = currentY;
 			
 			DrawText(labelRect, "TIME BONUS", TextAnchor.UpperLeft);
-			DrawText(labelRect2, string.Empty + runningScore.timeLeft + " x " + timeBonus, TextAnchor.UpperRight);
+			DrawText(multiplierRect, string.Empty + runningScore.timeLeft + " x " + timeBonus, TextAnchor.UpperRight);
 			int timebonus = runningScore.timeLeft * timeBonus;
 			DrawText(valueRect, string.Empty + timebonus, TextAnchor.UpperRight);
 			currentY += lineHeight + spacer1;
-			labelRect.y = labelRect2.y = valueRect.y = currentY;
+			labelRect.y = multiplierRect.y = valueRect.y = currentY;
 			
 			DrawText(labelRect, "CIVILIAN BONUS", TextAnchor.UpperLeft);
-			DrawText(labelRect2, string.Empty + runningScore.civiliansLeft + " x " + civilianBonus, TextAnchor.UpperRight);
+			DrawText(multiplierRect, string.Empty + runningScore.civiliansLeft + " x " + civilianBonus, TextAnchor.UpperRight);
 			int civiBonus = runningScore.civiliansLeft * civilianBonus;
 			DrawText(valueRect, string.Empty + civiBonus, TextAnchor.UpperRight);
 			currentY += lineHeight + spacer1;
-			labelRect.y = labelRect2.y = valueRect.y = currentY;
+			labelRect.y = multiplierRect.y = valueRect.y = currentY;
 			
 			DrawText(labelRect, "KILLCHAIN BONUS", TextAnchor.UpperLeft);
-			DrawText(labelRect2, string.Empty + runningScore.maxKillchain + " x " + killchainBonus, TextAnchor.UpperRight);
+			DrawText(multiplierRect, string.Empty + runningScore.maxKillchain + " x " + killchainBonus, TextAnchor.UpperRight);
 			int killBonus = runningScore.maxKillchain * killchainBonus;
 			DrawText(valueRect, string.Empty + killBonus, TextAnchor.UpperRight);
 			currentY += lineHeight + spacer1;
-			labelRect.y = labelRect2.y = valueRect.y = currentY;
+			labelRect.y = multiplierRect.y = valueRect.y = currentY;
 			
 			DrawText(labelRect, "CHICKEN BONUS", TextAnchor.UpperLeft);
-			DrawText(labelRect2, string.Empty + runningScore.chickens + " x " + chickenBonus, TextAnchor.UpperRight);
+			DrawText(multiplierRect, string.Empty + runningScore.chickens + " x " + chickenBonus, TextAnchor.UpperRight);
 			int chickBonus = runningScore.chickens * chickenBonus;
 			DrawText(valueRect, string.Empty + chickBonus, TextAnchor.UpperRight);
 	
@@ -351,17 +351,17 @@ public class FLScore : MonoBehaviour
 				// Total score sheet ("ropy")
 				float oldAlpha = GUI.color.a;
 				
-				Color oldColor = GUI.color;
-				oldColor.a = totalScoreAlpha;
+				Color fadedColor = GUI.color;
+				fadedColor.a = totalScoreAlpha;
 				// GUI.color returns a copy, so the changed alpha only takes effect when it is
 				// assigned back.
-				GUI.color = oldColor;			// Setting .color just copies the given r,g,b,a to local copy...
+				GUI.color = fadedColor;			// Setting .color just copies the given r,g,b,a to local copy...
 				
 				DrawText(new Rect(0, currentY, scoreSize.x, lineHeight), "TOTAL SCORE", TextAnchor.UpperCenter);				// Go down by a line wide enough...
 	
-				Color oldColor2 = GUI.color;
-				oldColor2.a = oldAlpha;
-				GUI.color = oldColor2;			// Set back oldalpha...
+				Color restoredColor = GUI.color;
+				restoredColor.a = oldAlpha;
+				GUI.color = restoredColor;			// Set back oldalpha...
 			}
 			
 			// Move down
@@ -403,9 +403,9 @@ public class FLScore : MonoBehaviour
 					
 				// Draw this alpha/2 around center...
 				float oldAlpha = GUI.color.a;
-				Color oldColor = GUI.color;
-				oldColor.a = totalScoreAlpha;
-				GUI.color = oldColor;	// Setting .color just copies the given r,g,b,a to local copy...
+				Color fadedColor = GUI.color;
+				fadedColor.a = totalScoreAlpha;
+				GUI.color = fadedColor;	// Setting .color just copies the given r,g,b,a to local copy...
 						
 				string sum = string.Empty + roundBonuses;
 				Vector2 size = guiStyle.CalcSize(new GUIContent(sum));
@@ -424,9 +424,9 @@ public class FLScore : MonoBehaviour
 				Graphics.DrawTexture(bucketScreenRect, bucketTexture, bucketRect, 0, 0, 0, 0, bucketColor, null);
 					
 				// Reset color..
-				Color oldColor2 = GUI.color;
-				oldColor2.a = oldAlpha;
-				GUI.color = oldColor2;			// Setting color doesnt set alpha... (allow for future texture uses)
+				Color restoredColor = GUI.color;
+				restoredColor.a = oldAlpha;
+				GUI.color = restoredColor;			// Setting color doesnt set alpha... (allow for future texture uses)
 			}
 		
 		UpdateMouseOver();

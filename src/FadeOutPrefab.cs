@@ -18,12 +18,12 @@ public class FadeOutPrefab : MonoBehaviour {
 			if(fade > endFade){
 				Destroy(gameObject);
 				}else{
-				float _color = 1-(fade-startFade)/(endFade-startFade);
+				float alpha = 1-(fade-startFade)/(endFade-startFade);
 				foreach(MeshRenderer mr in gameObject.GetComponentsInChildren(typeof(MeshRenderer))){
 					// Reading renderer.material gives each renderer its own material instance, so
 					// only this object fades.
 					Color color = mr.material.color;
-					color.a = _color;
+					color.a = alpha;
 					mr.material.color = color;
 				}
 			}

@@ -47,15 +47,12 @@ public class PlayerWeaponSystem : MonoBehaviour {
 
 		//compute animation length??
 		Animation anim = transform.Find("PlayerCharacterFBX").animation;
-		Weapon w2;
-		w2 = weapons[0];
 		// Reload and fire times come from the animation clip lengths, so weapons[0] and weapons[1]
 		// must stay Pistol and Famas.
-		w2.reloadtime = anim["Pistol_Reload"].length;
+		weapons[0].reloadtime = anim["Pistol_Reload"].length;
 		
-		w2 = weapons[1];
-		w2.reloadtime = anim["Famas_Reload"].length;
-		w2.firetime = anim["Famas_Shoot"].length;
+		weapons[1].reloadtime = anim["Famas_Reload"].length;
+		weapons[1].firetime = anim["Famas_Shoot"].length;
 	}
 	
 	//should be called in order of any changes to the weapons array
